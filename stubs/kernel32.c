@@ -33,6 +33,7 @@ static char *unix_path(const char *path)
     return p;
 }
 
+/* A missing file reads as an empty one. */
 static char *load(const char *path, long *len)
 {
     FILE *f = fopen(path, "rb");
@@ -40,7 +41,7 @@ static char *load(const char *path, long *len)
     *len = 0;
     if (!f)
     {
-        return NULL;
+        return malloc(1);
     }
     fseek(f, 0, SEEK_END);
     *len = ftell(f);
@@ -126,14 +127,11 @@ long GetPrivateProfileString(const char *section, const char *key, const char *d
     char *buf = load(file, &len);
     const char *v = def ? def : "", *ve = v + strlen(v);
     struct hit h;
-    if (buf)
+    scan(buf, len, section, key, &h);
+    if (h.value)
     {
-        scan(buf, len, section, key, &h);
-        if (h.value)
-        {
-            v = h.value;
-            ve = h.value_end;
-        }
+        v = h.value;
+        ve = h.value_end;
     }
     n = 0;
     if (size > 0)
@@ -160,7 +158,7 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
         free(buf);
         return 0;
     }
-    scan(buf ? buf : "", len, section, key, &h);
+    scan(buf, len, section, key, &h);
     if (h.value)
     {
         fwrite(buf, 1, h.value - buf, f);
@@ -170,7 +168,7 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
     else
     {
         long at = h.section ? h.insert : len;
-        fwrite(buf ? buf : "", 1, at, f);
+        fwrite(buf, 1, at, f);
         if (at > 0 && buf[at - 1] != '\n')
         {
             fputs("\r\n", f);
@@ -180,7 +178,7 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
             fprintf(f, "[%s]\r\n", section);
         }
         fprintf(f, "%s=%s\r\n", key, val);
-        fwrite(buf ? buf + at : "", 1, len - at, f);
+        fwrite(buf + at, 1, len - at, f);
     }
     free(buf);
     return fclose(f) == 0;

@@ -54,8 +54,16 @@ namespace TilesCut
             int zoom;
             if (int.TryParse(ReadConfig(key), out zoom))
             {
-                num.Value = Math.Max(num.Minimum, Math.Min(num.Maximum, zoom));
+                SetZoom(num, zoom);
             }
+        }
+
+        /// <summary>
+        /// 级别限制在地图的 3 到 19 级之内
+        /// </summary>
+        private static void SetZoom(NumericUpDown num, decimal zoom)
+        {
+            num.Value = Math.Max(num.Minimum, Math.Min(num.Maximum, zoom));
         }
 
         /// <summary>
@@ -66,7 +74,7 @@ namespace TilesCut
             this.txtLng.Text = lng;
             this.txtLat.Text = lat;
             // 选点时图片保持像素大小，地图放大几级，原图级别就相应移动几级
-            this.numThisZoom.Value = Math.Max(this.numThisZoom.Minimum, Math.Min(this.numThisZoom.Maximum, this.numThisZoom.Value + levelZoom));
+            SetZoom(this.numThisZoom, this.numThisZoom.Value + levelZoom);
         }
 
         /// <summary>
