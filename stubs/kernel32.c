@@ -145,7 +145,7 @@ long GetPrivateProfileString(const char *section, const char *key, const char *d
     return n;
 }
 
-long WritePrivateProfileString(const char *section, const char *key, const char *val, const char *path)
+int WritePrivateProfileString(const char *section, const char *key, const char *val, const char *path)
 {
     char *file = unix_path(path);
     long len;

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using BMap;
 
@@ -64,7 +65,7 @@ namespace MapPages
             streamWriter.WriteLine("map.enableScrollWheelZoom();");
             // center and zoom are written as script literals, so their text form must be valid
             // JavaScript numbers.
-            streamWriter.WriteLine(string.Concat("var point = new BMap.Point(",center.Lng,", ",center.Lat,");"));
+            streamWriter.WriteLine(string.Concat("var point = new BMap.Point(",center.Lng.ToString(CultureInfo.InvariantCulture),", ",center.Lat.ToString(CultureInfo.InvariantCulture),");"));
             streamWriter.WriteLine(string.Concat("map.centerAndZoom(point, ", zoom,");"));
             streamWriter.WriteLine("var tileLayer = new BMap.TileLayer({isTransparentPng: true});");
             // Tiles must sit under outputDirectory as tiles/{zoom}/tile{x}_{y}.png; for example
@@ -83,11 +84,11 @@ namespace MapPages
 
         public void WriteSelectPage(string lng, string lat, string iconUrl, string iconWidth, string iconHeight, string level)
         {
-            // Parsing only validates the text, using the current culture; text that fails is
-            // blanked so the default below replaces it.
+            // Parsing only validates the text as a script number, in the invariant culture; text
+            // that fails is blanked so the default below replaces it.
             try
             {
-                double num = double.Parse(lng);
+                double num = double.Parse(lng, NumberStyles.Float, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -95,7 +96,7 @@ namespace MapPages
             }
             try
             {
-                double num2 = double.Parse(lat);
+                double num2 = double.Parse(lat, NumberStyles.Float, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -127,8 +128,8 @@ namespace MapPages
             streamWriter.WriteLine("</head><body><div style=' position:absolute; left:5px; top:5px; height:40px; width:180px; background-color:#fff; border:1px solid #ccc; line-height:40px; z-index:99;'>&nbsp;&nbsp;定位级别：<label id='lblthislevel'>" + level + "</label>&nbsp;&nbsp;当前级别：<label id='lblzoom'>" + level + "</label></div>");
             streamWriter.WriteLine("<div id='div_gis' ></div></body></html>");
             streamWriter.WriteLine("<script type='text/javascript'>");
-            // iconWidth, iconHeight, level and iconUrl go into the script unchecked, so the first
-            // three must be numeric text and iconUrl must contain no single quote.
+            // iconWidth, iconHeight and level go into the script unchecked, so they must be numeric
+            // text; a single quote in iconUrl is written as %27 to keep the string literal whole.
             streamWriter.WriteLine("var iconWidth = " + iconWidth + ", iconHeight = " + iconHeight + ",autoValue=50;");
             streamWriter.WriteLine("var map = new BMap.Map('div_gis');");
             streamWriter.WriteLine("var point = new BMap.Point(" + lng + ", " + lat + ");");
@@ -143,7 +144,7 @@ namespace MapPages
             streamWriter.WriteLine("if (iconWidth < 20 || iconHeight < 20) {iconWidth = 20;iconHeight = 20; }");
             // Removing the old marker keeps a single marker when AddMarker runs again.
             streamWriter.WriteLine("if (marker != null) { map.removeOverlay(marker); marker = null; }");
-            streamWriter.WriteLine("var icons = new BMap.Icon('" + iconUrl + "', new BMap.Size(iconWidth, iconHeight));");
+            streamWriter.WriteLine("var icons = new BMap.Icon('" + iconUrl.Replace("'", "%27") + "', new BMap.Size(iconWidth, iconHeight));");
             streamWriter.WriteLine("icons.setImageSize({ width: iconWidth, height: iconHeight });");
             streamWriter.WriteLine("marker = new BMap.Marker(point, { icon: icons });");
             streamWriter.WriteLine("marker.enableDragging();");

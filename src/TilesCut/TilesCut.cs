@@ -7,6 +7,7 @@ namespace TilesCut
     using System.ComponentModel;
     using System.Drawing;
     using System.Drawing.Imaging;
+    using System.Globalization;
     using System.IO;
     using System.Runtime.InteropServices;
     using System.Threading;
@@ -136,7 +137,7 @@ namespace TilesCut
             this.btnCut.Enabled = false;
             string image = this.txtImage.Text;
             string output = this.txtOutput.Text.Trim();
-            LngLat center = new LngLat(double.Parse(this.txtLng.Text), double.Parse(this.txtLat.Text));
+            LngLat center = new LngLat(double.Parse(this.txtLng.Text, NumberStyles.Float, CultureInfo.InvariantCulture), double.Parse(this.txtLat.Text, NumberStyles.Float, CultureInfo.InvariantCulture));
             int minZoom = (int)this.numMinZoom.Value;
             int maxZoom = (int)this.numMaxZoom.Value;
             int thisZoom = (int)this.numThisZoom.Value;
@@ -218,7 +219,7 @@ namespace TilesCut
             {
                 MessageBox.Show("请选择瓦片输出目录！");
             }
-            else if (!double.TryParse(this.txtLng.Text, out lng) || !double.TryParse(this.txtLat.Text, out lat))
+            else if (!double.TryParse(this.txtLng.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out lng) || !double.TryParse(this.txtLat.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out lat))
             {
                 MessageBox.Show("请输入正确的经纬度！");
             }

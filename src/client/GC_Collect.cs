@@ -18,7 +18,7 @@ namespace client
             {
                 // Passing -1 for both sizes asks Windows to move as many pages as possible out of
                 // the working set; the call exists only on NT.
-                SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, -1, -1);
+                SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, (IntPtr)(-1), (IntPtr)(-1));
             }
         }
 
@@ -29,6 +29,6 @@ namespace client
         /// <param name="minSize">工作集的最小值，与最大值均为-1时尽可能将页移出工作集.</param>
         /// <param name="maxSize">工作集的最大值，与最小值均为-1时尽可能将页移出工作集.</param>
         [DllImport("kernel32.dll")]
-        public static extern int SetProcessWorkingSetSize(IntPtr process, int minSize, int maxSize);
+        public static extern int SetProcessWorkingSetSize(IntPtr process, IntPtr minSize, IntPtr maxSize);
     }
 }

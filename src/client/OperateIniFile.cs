@@ -72,7 +72,7 @@ namespace client
         /// <param name="val">将此内容作为文本信息写入到节点和键下</param>
         /// <param name="filePath">具体的ini文件路径</param>
         [DllImport("kernel32")]
-        private static extern long WritePrivateProfileString(string section, string key, string val, string filePath);
+        private static extern int WritePrivateProfileString(string section, string key, string val, string filePath);
 
 
         /// <summary>

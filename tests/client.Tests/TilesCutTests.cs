@@ -1,8 +1,10 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using BMap;
@@ -12,7 +14,8 @@ using Xunit;
 public class TilesCutTests
 {
     private static readonly LngLat Center = new LngLat(116.404, 39.915);
-    private readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+    // A quote in the folder's name, as in a user's name, reaches the pages' script.
+    private readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "d'" + Path.GetRandomFileName())).FullName;
 
     /// <summary>
     /// A 600x400 picture, one colour a quadrant: red, green above blue, yellow.
@@ -35,6 +38,24 @@ public class TilesCutTests
     private static T Field<T>(Control page, string name) where T : Control
     {
         return (T)page.Controls[name];
+    }
+
+    /// <summary>
+    /// Runs the action in a culture that writes decimals with a comma, here and on new threads.
+    /// </summary>
+    private static void InCommaCulture(Action action)
+    {
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        CultureInfo.DefaultThreadCurrentCulture = Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+        try
+        {
+            action();
+        }
+        finally
+        {
+            CultureInfo.DefaultThreadCurrentCulture = null;
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
     }
 
     private static Color ColorAt(string output, int zoom, double x, double y)
@@ -91,7 +112,29 @@ public class TilesCutTests
     }
 
     [Fact]
+    public void WritesTheSelectPageAtTheTypedCentre()
+    {
+        Config.Reset();
+        TilesCut.TilesCut page = new TilesCut.TilesCut(new ParamMain());
+        string picture = this.MakePicture();
+        Field<TextBox>(page, "txtImage").Text = picture;
+        Field<TextBox>(page, "txtLng").Text = "116.404";
+        Field<TextBox>(page, "txtLat").Text = "39.915";
+
+        InCommaCulture(() => typeof(TilesCut.TilesCut).GetMethod("btnSelect_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { null, EventArgs.Empty }));
+
+        string html = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + "mapselect.html");
+        Assert.Contains("new BMap.Point(116.404, 39.915);", html);
+        Assert.Contains("new BMap.Icon('" + new Uri(picture).AbsoluteUri.Replace("'", "%27") + "',", html);
+    }
+
+    [Fact]
     public void CutsOnTheWorkerAndWritesTheIndexPage()
+    {
+        InCommaCulture(this.CutOnTheWorker);
+    }
+
+    private void CutOnTheWorker()
     {
         Config.Reset();
         Home home = new Home();
