@@ -45,8 +45,8 @@ namespace client
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Home_Shown(object x, EventArgs y)
         {
-            this.IsLoing = true;
-            // IsLoing is set before the thread starts, so a click arriving first is already
+            this.IsLoading = true;
+            // IsLoading is set before the thread starts, so a click arriving first is already
             // refused; loadTimer polls every 200 ms until LoadData clears it.
             new Thread(new ThreadStart(this.LoadData)).Start();
             this.loadTimer.Start();
@@ -57,7 +57,7 @@ namespace client
         {
             // The loading check comes before the cutting check, so during load the loading message
             // wins.
-            if (this.IsLoing)
+            if (this.IsLoading)
             {
                 MessageBox.Show("正在加载数据中，请稍后！");
             }
@@ -74,7 +74,7 @@ namespace client
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnmap_Click(object x, EventArgs y)
         {
-            if (this.IsLoing)
+            if (this.IsLoading)
             {
                 MessageBox.Show("正在加载数据中，请稍后！");
             }
@@ -96,7 +96,7 @@ namespace client
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnExit_Click(object x, EventArgs y)
         {
-            if (this.IsLoing)
+            if (this.IsLoading)
             {
                 MessageBox.Show("正在加载数据中，请稍后！");
             }
@@ -144,7 +144,7 @@ namespace client
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btndb_Click(object x, EventArgs y)
         {
-            if (this.IsLoing)
+            if (this.IsLoading)
             {
                 MessageBox.Show("正在加载数据中，请稍后！");
             }
@@ -164,7 +164,7 @@ namespace client
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnxz_Click(object x, EventArgs y)
         {
-            if (this.IsLoing)
+            if (this.IsLoading)
             {
                 MessageBox.Show("正在加载数据中，请稍后！");
             }
@@ -228,7 +228,7 @@ namespace client
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void loadTimer_Tick(object x, EventArgs y)
         {
-            if (!this.IsLoing)
+            if (!this.IsLoading)
             {
                 // Stopped first so the body below runs only once.
                 this.loadTimer.Stop();
@@ -258,7 +258,7 @@ namespace client
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnzc_Click(object x, EventArgs y)
         {
-            if (this.IsLoing)
+            if (this.IsLoading)
             {
                 MessageBox.Show("正在加载数据中，请稍后！");
             }
@@ -302,7 +302,7 @@ namespace client
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnHome_Click(object x, EventArgs y)
         {
-            if (this.IsLoing)
+            if (this.IsLoading)
             {
                 MessageBox.Show("正在加载数据中，请稍后！");
             }
@@ -345,7 +345,7 @@ namespace client
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btncut_Click(object x, EventArgs y)
         {
-            if (this.IsLoing)
+            if (this.IsLoading)
             {
                 MessageBox.Show("正在加载数据中，请稍后！");
             }
@@ -372,17 +372,16 @@ namespace client
             // Invoke is needed because this runs on the worker thread and ShowLoadForm touches
             // pmain's controls.
             base.Invoke(new EventHandler(this.ShowLoadForm));
-            this.IntConntion();
-            // Cleared only after IntConntion returns, whether it reported online or offline, so
+            this.InitConnection();
+            // Cleared only after InitConnection returns, whether it reported online or offline, so
             // the timer always gets to build the first page.
-            this.IsLoing = false;
+            this.IsLoading = false;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public bool IntConntion()
+        public bool InitConnection()
         {
-            bool pSqtpGukjO = publicfunction.IsConnectedToInternet();
-            if (pSqtpGukjO)
+            if (publicfunction.IsConnectedToInternet())
             {
                 // Marshalled to the UI thread because this method runs on the load thread.
                 base.Invoke(new EventHandler(this.SetConnectionNormal));
@@ -812,7 +811,7 @@ namespace client
 
         private int userIdValue;
         private bool isCutValue;
-        private bool isLoingValue;
+        private bool isLoadingValue;
 
         public int GetWidth
         {
@@ -870,17 +869,17 @@ namespace client
             }
         }
 
-        public bool IsLoing
+        public bool IsLoading
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return this.isLoingValue;
+                return this.isLoadingValue;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                this.isLoingValue = value;
+                this.isLoadingValue = value;
             }
         }
     }

@@ -30,7 +30,7 @@ namespace client
                     this.BuyUrl = paramM.BuyMapUrl;
                     break;
             }
-            // 断网时链接被清空，显示 Home.IntConntion 写下的 ERROR.html
+            // 断网时链接被清空，显示 Home.InitConnection 写下的 ERROR.html
             if (string.IsNullOrEmpty(this.ViewUrl))
             {
                 this.ViewUrl = publicfunction.GetPath + "ERROR.html";
