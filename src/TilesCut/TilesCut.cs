@@ -170,7 +170,7 @@ namespace TilesCut
             base.Invoke(new MethodInvoker(() => this.lblProgress.Text = text));
         }
 
-        private void btnImage_Click(object x, EventArgs y)
+        private void btnImage_Click(object sender, EventArgs e)
         {
             OpenFileDialog dialog = new OpenFileDialog();
             dialog.Filter = "图片文件|*.png;*.jpg;*.jpeg;*.bmp;*.gif";
@@ -180,7 +180,7 @@ namespace TilesCut
             }
         }
 
-        private void btnOutput_Click(object x, EventArgs y)
+        private void btnOutput_Click(object sender, EventArgs e)
         {
             FolderBrowserDialog dialog = new FolderBrowserDialog();
             if (dialog.ShowDialog() == DialogResult.OK)
@@ -189,7 +189,7 @@ namespace TilesCut
             }
         }
 
-        private void btnSelect_Click(object x, EventArgs y)
+        private void btnSelect_Click(object sender, EventArgs e)
         {
             if (!File.Exists(this.txtImage.Text))
             {
@@ -203,7 +203,7 @@ namespace TilesCut
             this.webBrowser.Navigate(AppDomain.CurrentDomain.BaseDirectory + "mapselect.html");
         }
 
-        private void btnCut_Click(object x, EventArgs y)
+        private void btnCut_Click(object sender, EventArgs e)
         {
             double lng;
             double lat;

@@ -43,7 +43,7 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void Home_Shown(object x, EventArgs y)
+        private void Home_Shown(object sender, EventArgs e)
         {
             this.IsLoading = true;
             // IsLoading is set before the thread starts, so a click arriving first is already
@@ -53,7 +53,7 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void picExit_Click(object x, EventArgs y)
+        private void picExit_Click(object sender, EventArgs e)
         {
             // The loading check comes before the cutting check, so during load the loading message
             // wins.
@@ -72,7 +72,7 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void btnmap_Click(object x, EventArgs y)
+        private void btnmap_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
             {
@@ -94,7 +94,7 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void btnExit_Click(object x, EventArgs y)
+        private void btnExit_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
             {
@@ -128,13 +128,13 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void picmai_Click(object x, EventArgs y)
+        private void picmai_Click(object sender, EventArgs e)
         {
             base.WindowState = FormWindowState.Minimized;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void pictureBox1_Click(object x, EventArgs y)
+        private void pictureBox1_Click(object sender, EventArgs e)
         {
             // Uses paramM.ThisForm, which loadTimer_Tick assigns once loading ends.
             this.paramM.ThisForm.WindowState = FormWindowState.Minimized;
@@ -142,7 +142,7 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void btndb_Click(object x, EventArgs y)
+        private void btndb_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
             {
@@ -162,7 +162,7 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void btnxz_Click(object x, EventArgs y)
+        private void btnxz_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
             {
@@ -226,7 +226,7 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void loadTimer_Tick(object x, EventArgs y)
+        private void loadTimer_Tick(object sender, EventArgs e)
         {
             if (!this.IsLoading)
             {
@@ -256,7 +256,7 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void btnzc_Click(object x, EventArgs y)
+        private void btnzc_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
             {
@@ -300,7 +300,7 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void btnHome_Click(object x, EventArgs y)
+        private void btnHome_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
             {
@@ -318,13 +318,13 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ShowMessage(string x)
+        private void ShowMessage(string message)
         {
-            MessageBox.Show(x);
+            MessageBox.Show(message);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void Home_Load(object x, EventArgs y)
+        private void Home_Load(object sender, EventArgs e)
         {
             // Written only when absent, so an existing Key and cut settings are never overwritten.
             if (!File.Exists(publicfunction.GetPath + "config.ini"))
@@ -343,7 +343,7 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void btncut_Click(object x, EventArgs y)
+        private void btncut_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
             {
@@ -361,7 +361,7 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ShowLoadForm(object x, EventArgs y)
+        private void ShowLoadForm(object sender, EventArgs e)
         {
             this.NewForm(new Load());
         }
@@ -741,14 +741,14 @@ namespace client
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SetConnectionNormal(object x, EventArgs y)
+        private void SetConnectionNormal(object sender, EventArgs e)
         {
             this.lblconnection.Text = "正常";
             this.lblconnection.ForeColor = Color.Chartreuse;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SetConnectionError(object x, EventArgs y)
+        private void SetConnectionError(object sender, EventArgs e)
         {
             this.lblconnection.Text = "异常";
             this.lblconnection.ForeColor = Color.Red;

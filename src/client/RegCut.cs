@@ -51,7 +51,7 @@ namespace client
             this.lblState.ForeColor = this.paramM.IsReg ? Color.Green : Color.Red;
         }
 
-        private void btnReg_Click(object x, EventArgs y)
+        private void btnReg_Click(object sender, EventArgs e)
         {
             string key = this.txtKey.Text.Trim();
             if (key == "")
@@ -68,7 +68,7 @@ namespace client
             }
         }
 
-        private void btnBuy_Click(object x, EventArgs y)
+        private void btnBuy_Click(object sender, EventArgs e)
         {
             webBor.OpenBuyUrl(this.paramM.BuyCutSetupUrl);
         }

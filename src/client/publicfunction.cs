@@ -15,7 +15,7 @@ namespace client
         /// 检查是否存在网络的连接
         /// </summary>
         [DllImport("wininet.dll")]
-        extern static bool InternetGetConnectedState(out int p0, int p1);
+        extern static bool InternetGetConnectedState(out int flags, int reserved);
 
         /// <summary>
         /// 获取当前程序目录
@@ -45,11 +45,10 @@ namespace client
         /// </summary>
         public static Boolean IsConnectedToInternet()
         {
-            // x receives the connection flags and is ignored. The second argument is reserved and
-            // must be 0.
-            int x;
-            Boolean IsConnected = InternetGetConnectedState(out x, 0);
-            return IsConnected;
+            // flags receives the connection flags and is ignored. The second argument is reserved
+            // and must be 0.
+            int flags;
+            return InternetGetConnectedState(out flags, 0);
         }
 
         /// <summary>

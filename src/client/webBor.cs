@@ -55,7 +55,7 @@ namespace client
             }
         }
 
-        private void btnBuy_Click(object x, EventArgs y)
+        private void btnBuy_Click(object sender, EventArgs e)
         {
             OpenBuyUrl(this.BuyUrl);
         }
