@@ -6,7 +6,6 @@ namespace client
     using System.Diagnostics;
     using System.Drawing;
     using System.IO;
-    using System.Runtime.CompilerServices;
     using System.Threading;
     using System.Web.Security;
     using System.Windows.Forms;
@@ -42,7 +41,6 @@ namespace client
             this.CleanButton(this.btnHome, Properties.Resources.home1);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Home_Shown(object sender, EventArgs e)
         {
             this.IsLoading = true;
@@ -52,7 +50,6 @@ namespace client
             this.loadTimer.Start();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void picExit_Click(object sender, EventArgs e)
         {
             // The loading check comes before the cutting check, so during load the loading message
@@ -71,7 +68,6 @@ namespace client
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnmap_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
@@ -93,7 +89,6 @@ namespace client
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnExit_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
@@ -110,7 +105,6 @@ namespace client
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void CleanButton(PictureBox pic, Image img)
         {
             // Every nav button goes back to its unselected image before the chosen one is
@@ -127,13 +121,11 @@ namespace client
             Application.DoEvents();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void picmai_Click(object sender, EventArgs e)
         {
             base.WindowState = FormWindowState.Minimized;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void pictureBox1_Click(object sender, EventArgs e)
         {
             // Uses paramM.ThisForm, which loadTimer_Tick assigns once loading ends.
@@ -141,7 +133,6 @@ namespace client
             Process.Start("tencent://message/?uin=10001");
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btndb_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
@@ -161,7 +152,6 @@ namespace client
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnxz_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
@@ -181,7 +171,6 @@ namespace client
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void IsRegister()
         {
             try
@@ -225,7 +214,6 @@ namespace client
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void loadTimer_Tick(object sender, EventArgs e)
         {
             if (!this.IsLoading)
@@ -255,7 +243,6 @@ namespace client
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnzc_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
@@ -273,7 +260,6 @@ namespace client
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void NewForm(Form inx)
         {
             try
@@ -299,7 +285,6 @@ namespace client
             inx.Show();
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnHome_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
@@ -317,13 +302,11 @@ namespace client
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowMessage(string message)
         {
             MessageBox.Show(message);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Home_Load(object sender, EventArgs e)
         {
             // Written only when absent, so an existing Key and cut settings are never overwritten.
@@ -342,7 +325,6 @@ namespace client
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void btncut_Click(object sender, EventArgs e)
         {
             if (this.IsLoading)
@@ -360,13 +342,11 @@ namespace client
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowLoadForm(object sender, EventArgs e)
         {
             this.NewForm(new Load());
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadData()
         {
             // Invoke is needed because this runs on the worker thread and ShowLoadForm touches
@@ -378,7 +358,6 @@ namespace client
             this.IsLoading = false;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool InitConnection()
         {
             if (publicfunction.IsConnectedToInternet())
@@ -432,7 +411,6 @@ namespace client
         /// </summary>
         public int TopHeight = 100;
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
             if (disposing && (this.components != null))
@@ -442,7 +420,6 @@ namespace client
             base.Dispose(disposing);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
             this.components = new Container();
@@ -740,21 +717,18 @@ namespace client
             base.ResumeLayout(false);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetConnectionNormal(object sender, EventArgs e)
         {
             this.lblconnection.Text = "正常";
             this.lblconnection.ForeColor = Color.Chartreuse;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetConnectionError(object sender, EventArgs e)
         {
             this.lblconnection.Text = "异常";
             this.lblconnection.ForeColor = Color.Red;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Home_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Application.Exit also raises FormClosing, so the exit buttons get this confirmation
@@ -815,12 +789,10 @@ namespace client
 
         public int GetWidth
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.widthValue;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.widthValue = value;
@@ -829,12 +801,10 @@ namespace client
 
         public int GetHeight
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.heightValue;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.heightValue = value;
@@ -843,12 +813,10 @@ namespace client
 
         public int GetUserID
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.userIdValue;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.userIdValue = value;
@@ -857,12 +825,10 @@ namespace client
 
         public bool IsCut
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.isCutValue;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.isCutValue = value;
@@ -871,12 +837,10 @@ namespace client
 
         public bool IsLoading
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return this.isLoadingValue;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 this.isLoadingValue = value;
