@@ -88,7 +88,7 @@ namespace MapPages
             // that fails is blanked so the default below replaces it.
             try
             {
-                double num = double.Parse(lng, NumberStyles.Float, CultureInfo.InvariantCulture);
+                double.Parse(lng, NumberStyles.Float, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -96,7 +96,7 @@ namespace MapPages
             }
             try
             {
-                double num2 = double.Parse(lat, NumberStyles.Float, CultureInfo.InvariantCulture);
+                double.Parse(lat, NumberStyles.Float, CultureInfo.InvariantCulture);
             }
             catch
             {

@@ -266,8 +266,7 @@ namespace client
             {
                 // The catch covers an empty panel, where index 0 is out of range, and a non-Form
                 // child.
-                Form form = (Form)this.pmain.Controls[0];
-                form.Close();
+                ((Form)this.pmain.Controls[0]).Close();
             }
             catch
             {
@@ -387,7 +386,6 @@ namespace client
             this.paramM.ViewWpUrl = "";
             this.paramM.BuyCutSetupUrl = "";
             this.paramM.BuyDataUrl = "";
-            this.paramM.BuyMapUrl = "";
             this.paramM.BuyMapUrl = "";
             this.paramM.BuyWpUrl = "";
             this.paramM.NewVersionNo = "";

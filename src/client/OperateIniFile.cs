@@ -47,9 +47,8 @@ namespace client
             // The file is never created here; a missing file makes the write report false.
             if (File.Exists(iniFilePath))
             {
-                long OpStation = WritePrivateProfileString(Section, Key, Value, iniFilePath);
                 // Zero from WritePrivateProfileString means the write failed.
-                if (OpStation == 0)
+                if (WritePrivateProfileString(Section, Key, Value, iniFilePath) == 0)
                 {
                     return false;
                 }

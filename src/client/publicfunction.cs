@@ -109,8 +109,7 @@ namespace client
                 byte[] imgbytes = System.Convert.FromBase64String(byteStr);
                 // GDI+ needs this stream to stay open for as long as the bitmap is used.
                 System.IO.MemoryStream stream = new System.IO.MemoryStream(imgbytes);
-                System.Drawing.Bitmap bt = new System.Drawing.Bitmap(stream);
-                return bt;
+                return new System.Drawing.Bitmap(stream);
             }
             catch
             {
@@ -178,7 +177,6 @@ namespace client
                 param.ViewWpUrl = "";
                 param.BuyCutSetupUrl = "";
                 param.BuyDataUrl = "";
-                param.BuyMapUrl = "";
                 param.BuyMapUrl = "";
                 param.BuyWpUrl = "";
                 param.NewVersionNo = "";
