@@ -1,10 +1,7 @@
 using System;
-using System.Management;
 using System.Windows.Forms;
 using System.IO;
 using System.Xml;
-using System.Web;
-using System.Drawing;
 using System.Runtime.InteropServices;
 
 namespace client
