@@ -260,7 +260,7 @@ namespace client
             }
         }
 
-        public void NewForm(Form inx)
+        public void NewForm(Form page)
         {
             try
             {
@@ -271,17 +271,17 @@ namespace client
             catch
             {
             }
-            inx.FormBorderStyle = FormBorderStyle.None;
-            inx.BackColor = Color.FromArgb(0xff, 250, 240);
-            inx.Height = this.pmain.Height;
-            inx.Width = this.pmain.Width;
+            page.FormBorderStyle = FormBorderStyle.None;
+            page.BackColor = Color.FloralWhite;
+            page.Height = this.pmain.Height;
+            page.Width = this.pmain.Width;
             // A Form must stop being top-level before it can be added as a child control.
-            inx.TopLevel = false;
+            page.TopLevel = false;
             // Cleared so the panel holds only the new page, which keeps Controls[0] pointing at
             // the current page on the next call.
             this.pmain.Controls.Clear();
-            this.pmain.Controls.Add(inx);
-            inx.Show();
+            this.pmain.Controls.Add(page);
+            page.Show();
         }
 
         private void btnHome_Click(object sender, EventArgs e)
