@@ -30,14 +30,14 @@ namespace client
             this.picmai.Location = new Point((this.GetWidth - this.picExit.Width) - this.picmai.Width, 0);
             this.pbottom.Width = this.GetWidth - 2;
             // The bottom bar is the last 31 px. For a 1920×1040 working area it sits at y=1009.
-            this.pbottom.Location = new Point(1, this.GetHeight - 0x1f);
+            this.pbottom.Location = new Point(1, this.GetHeight - 31);
             this.pmain.Width = this.GetWidth - 2;
             // pmain fills the space between the top and bottom bars. For a 1040-px height: 1040 −
             // 31 − 100 = 909.
-            this.pmain.Height = (this.GetHeight - 0x1f) - this.TopHeight;
+            this.pmain.Height = (this.GetHeight - 31) - this.TopHeight;
             this.pmain.Location = new Point(1, this.TopHeight);
             // Right-aligned 10 px from the window edge.
-            this.lblCorpName.Location = new Point((this.Width - this.lblCorpName.Width) - 10, 0x2d);
+            this.lblCorpName.Location = new Point((this.Width - this.lblCorpName.Width) - 10, 45);
             this.CleanButton(this.btnHome, Properties.Resources.home1);
         }
 
