@@ -11,7 +11,6 @@ namespace client
         public index(ParamMain paramM)
         {
             this.InitializeComponent();
-            this.paramM = paramM;
         }
 
         private void InitializeComponent()
@@ -44,7 +43,6 @@ namespace client
             base.PerformLayout();
         }
 
-        private ParamMain paramM;
         private Label lblTitle;
         private Label lblContent;
     }

@@ -13,7 +13,6 @@ namespace client
         public webBor(ParamMain paramM)
         {
             this.InitializeComponent();
-            this.paramM = paramM;
             this.lblContent.Text = Convert.ToString(paramM.ObjectValue);
             switch (paramM.Types)
             {
@@ -109,7 +108,6 @@ namespace client
         /// </summary>
         public string BuyUrl;
 
-        private ParamMain paramM;
         private Panel ptop;
         private Label lblContent;
         private Button btnBuy;
