@@ -52,7 +52,7 @@ public class LoadXmlTests
 
             listener.Stop();
             param = publicfunction.LoadXML();
-            Assert.Equal(new[] { "", "", "", "", "", "", "", "", "", "" }, new[] { param.BuyCutSetupUrl, param.BuyMapUrl, param.ViewMapUrl, param.BuyDataUrl, param.ViewDataUrl, param.BuyWpUrl, param.ViewWpUrl, param.VersionUrl, param.NewVersionNo, param.BuyMapUrl });
+            Assert.Equal(new[] { "", "", "", "", "", "", "", "", "" }, new[] { param.BuyCutSetupUrl, param.BuyMapUrl, param.ViewMapUrl, param.BuyDataUrl, param.ViewDataUrl, param.BuyWpUrl, param.ViewWpUrl, param.VersionUrl, param.NewVersionNo });
         }
         finally
         {
